@@ -1,0 +1,279 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.AI;
+using FistVR;
+
+namespace PrineRen
+{
+	/// <summary>
+	/// Carries up to eight friendly soldiers. With the door open and the toggle down, those near
+	/// the entry point are hidden and pinned to the jet's body. With the door open and the toggle
+	/// up, they are placed at drop points and released.
+	/// </summary>
+	public class SosigCarrier : MonoBehaviour
+	{
+		/// <summary>
+		/// Searches up to 50 units over all areas for the nearest navmesh point. If none is found,
+		/// the input position is returned unchanged.
+		/// </summary>
+		public Vector3 GetValidNavPosition(Vector3 position)
+		{
+			NavMeshHit navMeshHit;
+			bool flag = NavMesh.SamplePosition(position, out navMeshHit, 50f, -1);
+			Vector3 result;
+			if (flag)
+			{
+				result = navMeshHit.position;
+			}
+			else
+			{
+				result = position;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Only torso colliders whose soldier shares the player's IFF are tracked. Once the list
+		/// holds eight, further entries are ignored.
+		/// </summary>
+		private void OnTriggerEnter(Collider other)
+		{
+			bool flag = other.gameObject.name == "Sosig_Torso";
+			if (flag)
+			{
+				// This assumes any object named Sosig_Torso carries a SosigLink.
+				bool flag2 = other.gameObject.GetComponent<SosigLink>().S.E.IFFCode == GM.CurrentPlayerBody.m_playerIFF;
+				if (flag2)
+				{
+					bool flag3 = this.torso.Count < 8;
+					if (flag3)
+					{
+						this.torso.Add(other.gameObject.GetComponent<SosigLink>());
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Removing a soldier that was never added leaves the list unchanged.
+		/// </summary>
+		private void OnTriggerExit(Collider other)
+		{
+			bool flag = other.gameObject.name == "Sosig_Torso";
+			if (flag)
+			{
+				bool flag2 = other.gameObject.GetComponent<SosigLink>().S.E.IFFCode == GM.CurrentPlayerBody.m_playerIFF;
+				if (flag2)
+				{
+					bool flag3 = this.torso.Count >= 0;
+					if (flag3)
+					{
+						this.torso.Remove(other.gameObject.GetComponent<SosigLink>());
+					}
+				}
+			}
+		}
+
+		public void Unload()
+		{
+		}
+
+		private void Update()
+		{
+			// Euler x reads in 0 to 360, so a small negative tilt reads near 360 and counts as
+			// above 45.
+			bool flag2 = this.hingeDoor.transform.localEulerAngles.x > 45f;
+			if (flag2)
+			{
+				bool flag3 = this.hingeToggle.transform.localEulerAngles.x < 45f;
+				if (flag3)
+				{
+					// Index i in torso pairs with index i in fakeSosig, the weapon arrays,
+					// isStoped, isSet and poses, so each of those needs at least eight entries.
+					for (int i = 0; i < this.torso.Count; i++)
+					{
+						this.torso[i].S.BodyState = global::FistVR.Sosig.SosigBodyState.InControl;
+						this.torso[i].S.SetCurrentOrder(global::FistVR.Sosig.SosigOrder.GuardPoint);
+						this.torso[i].S.SetMovementSpeed(global::FistVR.Sosig.SosigMoveSpeed.Running);
+						this.torso[i].S.MoveSpeed = global::FistVR.Sosig.SosigMoveSpeed.Running;
+						this.torso[i].S.SetAssaultSpeed(global::FistVR.Sosig.SosigMoveSpeed.Running);
+						this.torso[i].S.SetGuardInvestigateDistanceThreshold(0f);
+						this.torso[i].S.CoverSearchRange = 0f;
+						// Each soldier is ordered to run straight to the entry point, with no
+						// investigation or cover search, so it comes close enough to be picked up.
+						this.torso[i].S.m_guardPoint = this.enterPoint.position;
+						this.torso[i].S.Agent.enabled = true;
+						// The soldier is stored once it is within 2 units. Weapons are collected
+						// before the body is hidden so that they are reparented and hidden with
+						// it.
+						bool flag4 = Vector3.Distance(this.torso[i].S.transform.position, this.enterPoint.position) < 2f;
+						if (flag4)
+						{
+							this.fakeSosig[i].SetActive(true);
+							this.sosigW1[i] = this.torso[i].S.Hand_Primary.HeldObject;
+							this.sosigW2[i] = this.torso[i].S.Hand_Secondary.HeldObject;
+							this.sosigW3[i] = this.torso[i].S.Inventory.Slots[0].HeldObject;
+							this.sosigW4[i] = this.torso[i].S.Inventory.Slots[1].HeldObject;
+							bool flag9 = this.sosigW1[i] != null;
+							if (flag9)
+							{
+								this.sosigW1[i].gameObject.transform.parent = this.enterPoint.transform;
+								this.sosigW1[i].gameObject.SetActive(false);
+							}
+							bool flag10 = this.sosigW2[i] != null;
+							if (flag10)
+							{
+								this.sosigW2[i].gameObject.transform.parent = this.enterPoint.transform;
+								this.sosigW2[i].gameObject.SetActive(false);
+							}
+							bool flag11 = this.sosigW3[i] != null;
+							if (flag11)
+							{
+								this.sosigW3[i].gameObject.transform.parent = this.enterPoint.transform;
+								this.sosigW3[i].gameObject.SetActive(false);
+							}
+							bool flag12 = this.sosigW4[i] != null;
+							if (flag12)
+							{
+								this.sosigW4[i].gameObject.transform.parent = this.enterPoint.transform;
+								this.sosigW4[i].gameObject.SetActive(false);
+							}
+							this.torso[i].S.gameObject.transform.parent = this.enterPoint.transform;
+							this.isSet[i] = false;
+							// isStoped ensures each soldier's four links get only one FixedJoint
+							// each, even though this block runs every frame while the soldier
+							// stays stored.
+							bool flag13 = !this.isStoped[i];
+							if (flag13)
+							{
+								this.torso[i].S.Links[0].gameObject.AddComponent<FixedJoint>().connectedBody = this.rigid;
+								this.torso[i].S.Links[1].gameObject.AddComponent<FixedJoint>().connectedBody = this.rigid;
+								this.torso[i].S.Links[2].gameObject.AddComponent<FixedJoint>().connectedBody = this.rigid;
+								this.torso[i].S.Links[3].gameObject.AddComponent<FixedJoint>().connectedBody = this.rigid;
+								this.isStoped[i] = true;
+							}
+							this.torso[i].S.Links[0].gameObject.transform.parent = this.enterPoint.transform;
+							this.torso[i].S.Links[1].gameObject.transform.parent = this.enterPoint.transform;
+							this.torso[i].S.Links[2].gameObject.transform.parent = this.enterPoint.transform;
+							this.torso[i].S.Links[3].gameObject.transform.parent = this.enterPoint.transform;
+							this.torso[i].S.gameObject.SetActive(false);
+							this.torso[i].S.Links[0].gameObject.SetActive(false);
+							this.torso[i].S.Links[1].gameObject.SetActive(false);
+							this.torso[i].S.Links[2].gameObject.SetActive(false);
+							this.torso[i].S.Links[3].gameObject.SetActive(false);
+							this.torso[i].S.Agent.enabled = false;
+						}
+						// A dead soldier is removed in the middle of the loop, which shifts later
+						// entries down one index relative to their paired array slots.
+						bool flag14 = this.torso[i] == null || this.torso[i].S.BodyState == global::FistVR.Sosig.SosigBodyState.Dead;
+						if (flag14)
+						{
+							bool flag15 = this.torso.Count >= 0;
+							if (flag15)
+							{
+								this.torso.Remove(this.torso[i]);
+							}
+						}
+					}
+				}
+				bool flag17 = this.hingeToggle.transform.localEulerAngles.x > 45f;
+				if (flag17)
+				{
+					for (int j = 0; j < this.torso.Count; j++)
+					{
+						this.fakeSosig[j].SetActive(false);
+						this.isStoped[j] = false;
+						// isSet ensures the soldier is moved to its drop point and unpinned only
+						// once, on the first frame of release. Re-showing the soldier and its
+						// weapons repeats every frame while the toggle stays up.
+						bool flag18 = !this.isSet[j];
+						if (flag18)
+						{
+							// Drop points are snapped onto the navmesh so that the agent can be
+							// enabled there.
+							Vector3 validNavPosition = this.GetValidNavPosition(this.poses[j].position);
+							this.torso[j].S.gameObject.transform.position = validNavPosition;
+							UnityEngine.Object.Destroy(this.torso[j].S.Links[0].gameObject.GetComponent<FixedJoint>());
+							UnityEngine.Object.Destroy(this.torso[j].S.Links[1].gameObject.GetComponent<FixedJoint>());
+							UnityEngine.Object.Destroy(this.torso[j].S.Links[2].gameObject.GetComponent<FixedJoint>());
+							UnityEngine.Object.Destroy(this.torso[j].S.Links[3].gameObject.GetComponent<FixedJoint>());
+							this.isSet[j] = true;
+						}
+						this.torso[j].S.Agent.enabled = true;
+						this.torso[j].S.gameObject.transform.parent = null;
+						this.torso[j].S.gameObject.SetActive(true);
+						this.torso[j].S.Links[0].gameObject.SetActive(true);
+						this.torso[j].S.Links[1].gameObject.SetActive(true);
+						this.torso[j].S.Links[2].gameObject.SetActive(true);
+						this.torso[j].S.Links[3].gameObject.SetActive(true);
+						this.torso[j].S.Links[0].gameObject.transform.parent = null;
+						this.torso[j].S.Links[1].gameObject.transform.parent = null;
+						this.torso[j].S.Links[2].gameObject.transform.parent = null;
+						this.torso[j].S.Links[3].gameObject.transform.parent = null;
+						bool flag19 = this.sosigW1[j] != null;
+						if (flag19)
+						{
+							this.sosigW1[j].gameObject.transform.parent = null;
+							this.sosigW1[j].gameObject.SetActive(true);
+						}
+						bool flag20 = this.sosigW2[j] != null;
+						if (flag20)
+						{
+							this.sosigW2[j].gameObject.transform.parent = null;
+							this.sosigW2[j].gameObject.SetActive(true);
+						}
+						bool flag21 = this.sosigW3[j] != null;
+						if (flag21)
+						{
+							this.sosigW3[j].gameObject.transform.parent = null;
+							this.sosigW3[j].gameObject.SetActive(true);
+						}
+						bool flag22 = this.sosigW4[j] != null;
+						if (flag22)
+						{
+							this.sosigW4[j].gameObject.transform.parent = null;
+							this.sosigW4[j].gameObject.SetActive(true);
+						}
+						this.torso[j].S.SetCurrentOrder(global::FistVR.Sosig.SosigOrder.Wander);
+						bool flag27 = this.torso[j] == null || this.torso[j].S.BodyState == global::FistVR.Sosig.SosigBodyState.Dead;
+						if (flag27)
+						{
+							bool flag28 = this.torso.Count >= 0;
+							if (flag28)
+							{
+								this.torso.Remove(this.torso[j]);
+							}
+						}
+					}
+				}
+			}
+		}
+
+		public Rigidbody rigid;
+
+		public GameObject hingeDoor;
+
+		public GameObject hingeToggle;
+
+		public List<SosigLink> torso;
+
+		public GameObject[] fakeSosig;
+
+		public Transform enterPoint;
+
+		public Transform[] poses;
+
+		public FistVR.SosigWeapon[] sosigW1;
+
+		public FistVR.SosigWeapon[] sosigW2;
+
+		public FistVR.SosigWeapon[] sosigW3;
+
+		public FistVR.SosigWeapon[] sosigW4;
+
+		public bool[] isStoped;
+
+		public bool[] isSet;
+	}
+}

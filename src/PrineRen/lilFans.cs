@@ -1,0 +1,93 @@
+using UnityEngine;
+
+namespace PrineRen
+{
+    public class lilFans : MonoBehaviour
+    {
+        /// <summary>
+        /// Any collider staying inside the trigger counts as an obstruction. Exiting clears the
+        /// flag even if another collider is still inside.
+        /// </summary>
+        private void OnTriggerStay(Collider other)
+        {
+            this.fanstop = true;
+        }
+
+        private void OnTriggerExit(Collider other)
+        {
+            this.fanstop = false;
+        }
+
+        private void Start()
+        {
+        }
+
+        private void Update()
+        {
+            if (this.switchfan.transform.localEulerAngles.x > 45f)
+            {
+                this.onsound.SetActive(true);
+                this.offsound.SetActive(false);
+                // The clamp runs before the add, so the speed can reach 1510 for one frame before
+                // being pulled back to 1500.
+                if (this.timef > 1500f)
+                {
+                    this.timef = 1500f;
+                }
+                if (!this.fanstop)
+                {
+                    // Adds 10 per frame, so the fan takes 150 frames from rest to the cap, and
+                    // only 75 frames to pass the 750 threshold for the high sound.
+                    this.timef += 10f;
+                    this.fan.angularVelocity.y = this.timef;
+                }
+                if (this.fanstop)
+                {
+                    this.fan.angularVelocity.y = 0f;
+                    this.timef = 0f;
+                }
+            }
+            // At exactly 750, neither sound object changes.
+            if (this.fan.angularVelocity.y > 750f)
+            {
+                this.fanlo.SetActive(false);
+                this.fanhi.SetActive(true);
+            }
+            if (this.fan.angularVelocity.y < 750f)
+            {
+                this.fanlo.SetActive(true);
+                this.fanhi.SetActive(false);
+            }
+            if (this.switchfan.transform.localEulerAngles.x < 45f)
+            {
+                this.onsound.SetActive(false);
+                this.offsound.SetActive(true);
+                // The value goes onto the fan before the clamp, so the fan can get one frame at a
+                // negative value, down to -5. Spinning down at 5 per frame takes 300 frames from
+                // 1500.
+                this.timef -= 5f;
+                this.fan.angularVelocity.y = this.timef;
+                if (this.timef < 0f)
+                {
+                    this.timef = 0f;
+                }
+            }
+        }
+
+        public GameObject fanlo;
+
+        public GameObject fanhi;
+
+        public GameObject onsound;
+
+        public GameObject offsound;
+
+        public RotateOverTime fan;
+
+        public GameObject switchfan;
+
+        public bool fanstop;
+
+        public float timef = 0f;
+    }
+}
