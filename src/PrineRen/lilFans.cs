@@ -28,17 +28,16 @@ namespace PrineRen
             {
                 this.onsound.SetActive(true);
                 this.offsound.SetActive(false);
-                // The clamp runs before the add, so the speed can reach 1510 for one frame before
-                // being pulled back to 1500.
-                if (this.timef > 1500f)
-                {
-                    this.timef = 1500f;
-                }
                 if (!this.fanstop)
                 {
                     // Adds 10 per frame, so the fan takes 150 frames from rest to the cap, and
                     // only 75 frames to pass the 750 threshold for the high sound.
                     this.timef += 10f;
+                    // The clamp runs after the add, so the speed never passes 1500.
+                    if (this.timef > 1500f)
+                    {
+                        this.timef = 1500f;
+                    }
                     this.fan.angularVelocity.y = this.timef;
                 }
                 if (this.fanstop)
@@ -62,15 +61,14 @@ namespace PrineRen
             {
                 this.onsound.SetActive(false);
                 this.offsound.SetActive(true);
-                // The value goes onto the fan before the clamp, so the fan can get one frame at a
-                // negative value, down to -5. Spinning down at 5 per frame takes 300 frames from
-                // 1500.
+                // Spinning down at 5 per frame takes 300 frames from 1500; the clamp runs before
+                // the value goes onto the fan, so it never turns backwards.
                 this.timef -= 5f;
-                this.fan.angularVelocity.y = this.timef;
                 if (this.timef < 0f)
                 {
                     this.timef = 0f;
                 }
+                this.fan.angularVelocity.y = this.timef;
             }
         }
 
