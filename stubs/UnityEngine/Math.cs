@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         public float x;
         public float y;
-
-        public Vector2(float x, float y) { this.x = x; this.y = y; }
     }
 
     public struct Vector3
@@ -124,8 +122,6 @@ namespace UnityEngine
             float a = (float)(Math.Sin((1 - t) * th) / Math.Sin(th)), b = (float)(Math.Sin(t * th) / Math.Sin(th));
             return new Quaternion(a * from.x + b * to.x, a * from.y + b * to.y, a * from.z + b * to.z, a * from.w + b * to.w);
         }
-
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
