@@ -30,7 +30,7 @@ namespace UnityEngine
 
         static void Each(Action<MonoBehaviour> message)
         {
-            foreach (MonoBehaviour b in GameObject.scene.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
+            foreach (MonoBehaviour b in GameObject.ActiveComponents<MonoBehaviour>().ToList())
                 if (b != null && b.enabled && b.gameObject.activeInHierarchy) message(b);
         }
     }

@@ -122,7 +122,7 @@ namespace UnityEngine
         /// <summary>A joint whose force reaches its breakForce sends OnJointBreak to its object, then goes.</summary>
         internal static void BreakJoints()
         {
-            foreach (Joint j in GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Joint>().ToList())
+            foreach (Joint j in GameObject.ActiveComponents<Joint>().ToList())
                 if (j != null && j.currentForce.magnitude >= j.breakForce)
                 {
                     j.gameObject.SendMessage("OnJointBreak", j.breakForce);
