@@ -247,4 +247,22 @@ public class CarrierTests : Host
         Assert.Empty(c.torso);
         Assert.True(crew[0].Links[3] == null);
     }
+
+    [Fact]
+    public void CarrierV5ShutWhileUnloadingSpawnsOnlyThoseAboard()
+    {
+        IM.Instance.odicSosigObjsByID[default] = Template();
+        Time.deltaTime = 0.25f;
+        var c = Carrier<SosigCarrierV5>();
+        c.SpawnActive = true;
+        foreach (var s in new[] { Soldier(x: 1), Soldier(x: 1.5f) }) Board(c, s);
+        Frames();
+        Hinges(c, 60, 60);
+        Frames();
+        Hinges(c, 10, 60);
+        Frames(68);
+        int fresh = 0;
+        for (GameObject g; (g = GameObject.Find("sosig(Clone)")) != null; fresh++) g.name = "counted";
+        Assert.Equal((2, 0), (fresh, c.length));
+    }
 }

@@ -650,7 +650,7 @@ namespace PrineRen
 			// length is read before it is decremented, so a spawn uses poses[length] and the
 			// stored body at length - 1. For example, with 3 aboard the spawn is at poses[3] and
 			// torso[2] is consumed.
-			if (this.length >= 0)
+			if (this.length > 0)
 			{
 				SosigAPI.SpawnOptions options = new SosigAPI.SpawnOptions
 				{
