@@ -44,8 +44,8 @@ public class CarrierTests : Host
 
     static void Hinges(MonoBehaviour c, float door, float toggle)
     {
-        Angle((GameObject)c.GetType().GetField("hingeDoor").GetValue(c), door);
-        Angle((GameObject)c.GetType().GetField("hingeToggle").GetValue(c), toggle);
+        Angle(Field(c, "hingeDoor"), door);
+        Angle(Field(c, "hingeToggle"), toggle);
     }
 
     static void Board(MonoBehaviour c, Sosig s, string message = "OnTriggerEnter") => c.gameObject.SendMessage(message, s.Links[1].GetComponent<Collider>());

@@ -5,7 +5,6 @@ using Xunit;
 
 public class CockpitTests : Host
 {
-    static GameObject Field(object c, string name) => (GameObject)c.GetType().GetField(name).GetValue(c);
 
     [Fact]
     public void ColdStartRevealsEachSwitchInOrderWithGlowAndWarnings()

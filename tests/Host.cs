@@ -33,6 +33,9 @@ public abstract class Host
         return c;
     }
 
+    /// <summary>The behaviour's GameObject field of that name, for code shared by several behaviour types.</summary>
+    protected static GameObject Field(object c, string name) => (GameObject)c.GetType().GetField(name).GetValue(c);
+
     protected static void Angle(GameObject g, float x, float y = 0, float z = 0) => g.transform.localEulerAngles = new Vector3(x, y, z);
 
     protected static void Frames(int n = 1)

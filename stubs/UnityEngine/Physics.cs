@@ -25,18 +25,17 @@ namespace UnityEngine
             Vector3 d = direction.normalized;
             float best = maxDistance;
             bool found = false;
-            foreach (GameObject g in GameObject.scene.Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0))
-                foreach (SphereCollider s in g.components.OfType<SphereCollider>().Where(s => s.enabled))
-                {
-                    Vector3 oc = origin - s.transform.TransformPoint(s.center);
-                    float b = Vector3.Dot(oc, d), c = Vector3.Dot(oc, oc) - s.radius * s.radius, disc = b * b - c;
-                    if (c < 0 || disc < 0) continue;
-                    float t = -b - (float)Math.Sqrt(disc);
-                    if (t < 0 || t > best) continue;
-                    best = t;
-                    found = true;
-                    hitInfo = new RaycastHit { distance = t, point = origin + d * t, collider = s };
-                }
+            foreach (SphereCollider s in GameObject.ActiveComponents<SphereCollider>().Where(s => s.enabled && (layerMask & (1 << s.gameObject.layer)) != 0))
+            {
+                Vector3 oc = origin - s.transform.TransformPoint(s.center);
+                float b = Vector3.Dot(oc, d), c = Vector3.Dot(oc, oc) - s.radius * s.radius, disc = b * b - c;
+                if (c < 0 || disc < 0) continue;
+                float t = -b - (float)Math.Sqrt(disc);
+                if (t < 0 || t > best) continue;
+                best = t;
+                found = true;
+                hitInfo = new RaycastHit { distance = t, point = origin + d * t, collider = s };
+            }
             return found;
         }
     }
