@@ -70,6 +70,9 @@ public class AreaTests : Host
         Near(new Vector3(0, 1, 3).normalized, d.hitNormal);
         Near(-d.hitNormal, d.strikeDir);
         Near(0.1f, ignitable.Fire);
+        var bare = Go("bare", null, 0, 0, 2).AddComponent<Burnable>();
+        area.gameObject.SendMessage("OnTriggerStay", bare.gameObject.AddComponent<SphereCollider>());
+        Near(new Vector3(0, 0, 2), bare.Taken.point);
     }
 
     static MultiSpawnAnimalNoiseMaker Maker(params Vector3[] offsets)

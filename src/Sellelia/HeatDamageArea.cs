@@ -21,10 +21,12 @@ namespace Sellelia
 				d.Class = Damage.DamageClass.Melee;
 				d.Dam_Thermal = ThermalDamage;
 				d.Dam_TotalEnergetic = ThermalDamage;
-				d.point = other.transform.TransformPoint(other.attachedRigidbody.centerOfMass); 
-				d.hitNormal = (other.transform.TransformPoint(other.attachedRigidbody.centerOfMass) - transform.position).normalized; 
+				// A collider with no rigidbody is measured from its own origin.
+				Vector3 centerOfMass = other.attachedRigidbody != null ? other.attachedRigidbody.centerOfMass : Vector3.zero;
+				d.point = other.transform.TransformPoint(centerOfMass); 
+				d.hitNormal = (other.transform.TransformPoint(centerOfMass) - transform.position).normalized; 
 				// strikeDir points from the body back toward this area, the reverse of hitNormal.
-				d.strikeDir = (transform.position - other.transform.TransformPoint(other.attachedRigidbody.centerOfMass)).normalized;  
+				d.strikeDir = (transform.position - other.transform.TransformPoint(centerOfMass)).normalized;  
 				damageable.Damage(d);
 			}
 			
