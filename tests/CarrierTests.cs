@@ -107,6 +107,46 @@ public class CarrierTests : Host
     }
 
     [Fact]
+    public void CarrierKeepsEachSoldiersSlotsWhenOthersLeaveOrDie()
+    {
+        var c = Carrier<SosigCarrier>();
+        var crew = new[] { Soldier(), Soldier(), Soldier(), Soldier(x: 1) };
+        foreach (var s in crew) Board(c, s);
+        Frames();
+        Board(c, crew[0], "OnTriggerExit");
+        Frames();
+        crew[2].BodyState = Sosig.SosigBodyState.Dead;
+        Hinges(c, 60, 60);
+        Frames();
+        AssertReleased(crew[3], Sosig.SosigOrder.Wander);
+        Assert.True(crew[3].Links.All(l => l.GetComponent<FixedJoint>() == null));
+        Assert.Equal(new Vector3(1, 0, 10), crew[3].transform.position);
+        Assert.DoesNotContain(c.fakeSosig, f => f.activeSelf);
+    }
+
+    /// <summary>Boards a far and a near friendly, then destroys the far one's whole body while loading; returns the near one.</summary>
+    static Sosig OneOfTwoGone(MonoBehaviour c)
+    {
+        var crew = new[] { Soldier(), Soldier(x: 1) };
+        foreach (var s in crew) Board(c, s);
+        Frames();
+        UnityEngine.Object.Destroy(crew[0].gameObject);
+        Frames();
+        return crew[1];
+    }
+
+    [Fact]
+    public void CarrierV4DropsFriendliesThatAreGoneAndKeepsTheOthersSlots()
+    {
+        var c = Carrier<SosigCarrierV4>();
+        var s = OneOfTwoGone(c);
+        Hinges(c, 60, 60);
+        Frames();
+        AssertReleased(s, Sosig.SosigOrder.Skirmish);
+        Assert.DoesNotContain(c.fakeSosig, f => f.activeSelf);
+    }
+
+    [Fact]
     public void CarrierV4LoadsWithoutJointsAndReleasesWhereItIs()
     {
         var c = Carrier<SosigCarrierV4>();
@@ -242,10 +282,21 @@ public class CarrierTests : Host
         Assert.True(crew[1].Links[0] == null && crew[1].Hand_Primary.HeldObject == null);
         Assert.False(c.fakeSosig[1].activeSelf);
         Assert.True(c.fakeSosig[0].activeSelf);
+        Frames(19);
+        Assert.Equal(1, c.length);
         Frames(40);
         Assert.Equal(0, c.length);
         Assert.Empty(c.torso);
         Assert.True(crew[0].Links[3] == null);
+    }
+
+    [Fact]
+    public void CarrierV5DropsFriendliesThatAreGoneBeforeCountingThoseAboard()
+    {
+        var c = Carrier<SosigCarrierV5>();
+        OneOfTwoGone(c);
+        Assert.Equal(1, c.length);
+        Assert.Equal(new[] { true, false }, c.fakeSosig.Take(2).Select(f => f.activeSelf));
     }
 
     [Fact]

@@ -151,7 +151,7 @@ public class CockpitTests : Host
         Near(-0.8f, w.wM.steerAngle);
         Assert.Equal(200f, w.wl.motorTorque, 3);
         Assert.Equal(200f, w.wr.motorTorque, 3);
-        Assert.Equal(1500f, w.wr.brakeTorque, 3);
+        Assert.Equal((1500f, 1500f), (w.wl.brakeTorque, w.wr.brakeTorque));
         Angle(w.rudL, 0, 0);
         Frames();
         Assert.Equal(0f, w.wM.steerAngle);

@@ -54,6 +54,7 @@ public class CrashTests : Host
         Frames();
         Assert.True(tb.jointbroke);
         Assert.True(tb.joint == null);
+        Frames();
         Near(new Vector3(3, 0, 0), GameObject.Find("tailGeo(Clone)").transform.position);
         Assert.NotNull(GameObject.Find("gearR(Clone)"));
         Assert.False(tb.tail.activeSelf || d.tail.activeSelf || d.gears.activeSelf || d.wings.activeSelf);
@@ -63,18 +64,18 @@ public class CrashTests : Host
     }
 
     [Fact]
-    public void TailCrashNeedsArmingAndPositiveForceSpinsOnlyWithEngineAndClears()
+    public void TailCrashNeedsArmingAndForceEitherWaySpinsOnlyWithEngineAndClears()
     {
         var tb = Tail(10, 0.35f);
         tb.joint.currentForce = new Vector3(500, 0, 0);
         Frames();
         Assert.False(tb.crashed);
         Angle(tb.engineswitch, 60);
-        tb.joint.currentForce = new Vector3(-500, -500, -500);
+        tb.joint.currentForce = new Vector3(-99, 99, -99);
         Frames();
         Assert.False(tb.crashed);
         Angle(tb.engineswitch, 0);
-        tb.joint.currentForce = new Vector3(0, 0, 100);
+        tb.joint.currentForce = new Vector3(0, 0, -100);
         Frames();
         Assert.True(tb.crashed);
         Assert.Equal(Vector3.zero, tb.heli.angularVelocity);

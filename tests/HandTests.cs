@@ -16,7 +16,7 @@ public class HandTests : Host
     static FVRViveHand Hand(float x, float z)
     {
         var hand = Go("hand", null, x, 0, z).AddComponent<FVRViveHand>();
-        hand.Head = Go("head").transform;
+        hand.MovementManager = Go("rig").AddComponent<FVRMovementManager>();
         return hand;
     }
 
@@ -36,7 +36,7 @@ public class HandTests : Host
         Near(0, s.joystickY.transform.localEulerAngles.y);
         s.stickobj.m_isHeld = false;
         Frames();
-        Assert.Equal(hand.Head, hand.transform.parent);
+        Assert.Equal(hand.MovementManager.transform, hand.transform.parent);
         Near(15, s.joystickX.transform.localEulerAngles.x);
         Near(15, s.joystickY.transform.localEulerAngles.y);
         hand.transform.parent = null;
@@ -90,11 +90,16 @@ public class HandTests : Host
         Near(50, t.throttle.transform.localEulerAngles.z);
         t.throttleobj.m_isHeld = false;
         Frames();
-        Assert.Equal(hand.Head, hand.transform.parent);
+        Assert.Equal(hand.MovementManager.transform, hand.transform.parent);
         Near(6, t.throttle.transform.localEulerAngles.z);
         hand.transform.parent = null;
         Frames();
         Assert.Null(hand.transform.parent);
+        t.throttleobj.m_isHeld = true;
+        Frames();
+        Angle(t.engineswitch, 0);
+        Frames();
+        Assert.Equal(hand.MovementManager.transform, hand.transform.parent);
     }
 
     FVRViveHand left, right;
@@ -208,6 +213,10 @@ public class HandTests : Host
         Near(0.6f, c.hMount.transform.localEulerAngles.y);
         Assert.False(c.jointH.useSpring);
         Assert.False(c.RotLock.activeSelf);
+        c.vWheel.angularVelocity = new Vector3(-30, 0, 0);
+        c.hWheel.angularVelocity = Vector3.zero;
+        Frames(2);
+        Near(0, c.vMount.transform.localEulerAngles.x);
         Angle(c.podTrigger, 0, 45);
         Angle(c.vMount, 86);
         c.vWheel.angularVelocity = Vector3.zero;

@@ -64,6 +64,8 @@ public class WeaponTests : Host
         Assert.Equal(new[] { 0, 0, 2 }, System.Array.ConvertAll(r.gun, g => g.ShotsFired));
         Angle(r.trigger, 0);
         Frames();
+        Angle(r.trigger, -0.5f);
+        Frames();
         Assert.Equal(new[] { 0, 0, 2 }, System.Array.ConvertAll(r.gun, g => g.ShotsFired));
     }
 
@@ -129,5 +131,7 @@ public class WeaponTests : Host
         Frames(2);
         b.gameObject.SendMessage("OnCollisionEnter", Hit(speed));
         Assert.True(b != null && b.phys != null);
+        Frames(510);
+        Assert.True(b == null && b.phys == null);
     }
 }

@@ -44,7 +44,7 @@ namespace PrineRen
             bomberTrigger = GameObject.Find("BomberTrigger");
 
 
-            if (release2 && !detached)
+            if (release2)
             {
                 timeb += Time.deltaTime;
                 Debug.Log("fuse activated");

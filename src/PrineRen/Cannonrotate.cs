@@ -45,12 +45,13 @@ namespace PrineRen
             {// vertical rotation
                
                
-                if (vMount.transform.localEulerAngles.x > 90)
+                // Euler x reads in 0 to 360, so a depression below zero reads near 360.
+                if (vMount.transform.localEulerAngles.x > 90 && vMount.transform.localEulerAngles.x < 180)
                 {
                     vMount.transform.localEulerAngles = new Vector3(90, 0, 0);
                     vMount.transform.Rotate(0 * Time.deltaTime, 0, 0);
                 }
-                if (vMount.transform.localEulerAngles.x < 0)
+                if (vMount.transform.localEulerAngles.x < 0 || vMount.transform.localEulerAngles.x >= 180)
                 {
                     vMount.transform.localEulerAngles = new Vector3(0, 0, 0);
                     vMount.transform.Rotate(0* Time.deltaTime, 0, 0);

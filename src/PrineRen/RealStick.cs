@@ -36,8 +36,8 @@ namespace PrineRen
                 rightHand = right.gameObject;
                 if (right != null || rightHand != null)
                 {
-                    // The head is kept as the parent to give the hand back to on release.
-                    player = right.Head.gameObject;
+                    // The camera rig is kept as the parent to give the hand back to on release.
+                    player = right.MovementManager.gameObject;
 
 
                     // Under stickspace the hand's local position measures stick travel.

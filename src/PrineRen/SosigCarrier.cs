@@ -50,6 +50,8 @@ namespace PrineRen
 					if (flag3)
 					{
 						this.torso.Add(other.gameObject.GetComponent<SosigLink>());
+						// A soldier that was never stored has nothing to drop off.
+						this.isSet[this.torso.Count - 1] = true;
 					}
 				}
 			}
@@ -69,10 +71,35 @@ namespace PrineRen
 					bool flag3 = this.torso.Count >= 0;
 					if (flag3)
 					{
-						this.torso.Remove(other.gameObject.GetComponent<SosigLink>());
+						SosigCarrier.RemoveTorso(this.torso, other.gameObject.GetComponent<SosigLink>(), this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4, this.isStoped, this.isSet);
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// Takes a soldier off the list and moves the fake body and slots of each soldier after it
+		/// down one with it, so that index i keeps pairing with slot i; the last slot is cleared.
+		/// </summary>
+		internal static void RemoveTorso(List<SosigLink> torso, SosigLink link, GameObject[] fakeSosig, params Array[] slots)
+		{
+			int index = torso.IndexOf(link);
+			if (index < 0)
+			{
+				return;
+			}
+			int last = torso.Count - 1;
+			for (int k = index; k < last; k++)
+			{
+				fakeSosig[k].SetActive(fakeSosig[k + 1].activeSelf);
+			}
+			fakeSosig[last].SetActive(false);
+			foreach (Array slot in slots)
+			{
+				Array.Copy(slot, index + 1, slot, index, last - index);
+				Array.Clear(slot, last, 1);
+			}
+			torso.RemoveAt(index);
 		}
 
 		public void Unload()
@@ -93,6 +120,13 @@ namespace PrineRen
 					// isStoped, isSet and poses, so each of those needs at least eight entries.
 					for (int i = 0; i < this.torso.Count; i++)
 					{
+						// A soldier whose link is gone is dropped before anything reads it.
+						if (this.torso[i] == null)
+						{
+							SosigCarrier.RemoveTorso(this.torso, this.torso[i], this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4, this.isStoped, this.isSet);
+							i--;
+							continue;
+						}
 						this.torso[i].S.BodyState = global::FistVR.Sosig.SosigBodyState.InControl;
 						this.torso[i].S.SetCurrentOrder(global::FistVR.Sosig.SosigOrder.GuardPoint);
 						this.torso[i].S.SetMovementSpeed(global::FistVR.Sosig.SosigMoveSpeed.Running);
@@ -164,15 +198,16 @@ namespace PrineRen
 							this.torso[i].S.Links[3].gameObject.SetActive(false);
 							this.torso[i].S.Agent.enabled = false;
 						}
-						// A dead soldier is removed in the middle of the loop, which shifts later
-						// entries down one index relative to their paired array slots.
+						// A dead soldier is removed in the middle of the loop; later entries move
+						// down one index with their paired slots, and i steps back to meet them.
 						bool flag14 = this.torso[i] == null || this.torso[i].S.BodyState == global::FistVR.Sosig.SosigBodyState.Dead;
 						if (flag14)
 						{
 							bool flag15 = this.torso.Count >= 0;
 							if (flag15)
 							{
-								this.torso.Remove(this.torso[i]);
+								SosigCarrier.RemoveTorso(this.torso, this.torso[i], this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4, this.isStoped, this.isSet);
+								i--;
 							}
 						}
 					}
@@ -182,6 +217,12 @@ namespace PrineRen
 				{
 					for (int j = 0; j < this.torso.Count; j++)
 					{
+						if (this.torso[j] == null)
+						{
+							SosigCarrier.RemoveTorso(this.torso, this.torso[j], this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4, this.isStoped, this.isSet);
+							j--;
+							continue;
+						}
 						this.fakeSosig[j].SetActive(false);
 						this.isStoped[j] = false;
 						// isSet ensures the soldier is moved to its drop point and unpinned only
@@ -242,7 +283,8 @@ namespace PrineRen
 							bool flag28 = this.torso.Count >= 0;
 							if (flag28)
 							{
-								this.torso.Remove(this.torso[j]);
+								SosigCarrier.RemoveTorso(this.torso, this.torso[j], this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4, this.isStoped, this.isSet);
+								j--;
 							}
 						}
 					}

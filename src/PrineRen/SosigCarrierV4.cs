@@ -85,9 +85,9 @@ namespace PrineRen
                     {
                         if (torso.Count >= 0)
                         {
-                            // List.Remove returns false when the link was never added, so exiting
-                            // without a matching entry leaves the list unchanged.
-                            torso.Remove(other.gameObject.GetComponent<SosigLink>());
+                            // A link that was never added is not found, so exiting without a
+                            // matching entry leaves the list unchanged.
+                            SosigCarrier.RemoveTorso(this.torso, other.gameObject.GetComponent<SosigLink>(), this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4);
                         }
                         if (torso.Count < 0)
                         {
@@ -305,6 +305,13 @@ namespace PrineRen
                     // search, so they head straight in.
                     for (int i = 0; i < this.torso.Count; i++)
                     {
+                        // A friendly whose link is gone is dropped before anything reads it.
+                        if (this.torso[i] == null)
+                        {
+                            SosigCarrier.RemoveTorso(this.torso, this.torso[i], this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4);
+                            i--;
+                            continue;
+                        }
                         this.torso[i].S.BodyState = Sosig.SosigBodyState.InControl;
                         this.torso[i].S.SetCurrentOrder(Sosig.SosigOrder.GuardPoint);
                         this.torso[i].S.SetMovementSpeed(Sosig.SosigMoveSpeed.Running);
@@ -375,9 +382,10 @@ namespace PrineRen
                         {
                             if (this.torso.Count >= 0)
                             {
-                                // Removing inside the forward loop skips the entry that shifts
-                                // into slot i until the next frame.
-                                this.torso.Remove(this.torso[i]);
+                                // The later entries move down with their slots, and i steps back
+                                // to meet the one that shifts into slot i.
+                                SosigCarrier.RemoveTorso(this.torso, this.torso[i], this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4);
+                                i--;
                             }
                             if (this.torso.Count < 0)
                             {
@@ -396,6 +404,12 @@ namespace PrineRen
                     // while the toggle stays up.
                     for (int i = 0; i < this.torso.Count; i++)
                     {
+                        if (this.torso[i] == null)
+                        {
+                            SosigCarrier.RemoveTorso(this.torso, this.torso[i], this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4);
+                            i--;
+                            continue;
+                        }
                         fakeSosig[i].SetActive(false);
                         this.torso[i].S.Agent.enabled = true;
                         torso[i].S.gameObject.transform.parent = null;
@@ -445,7 +459,8 @@ namespace PrineRen
                         {
                             if (this.torso.Count >= 0)
                             {
-                                this.torso.Remove(this.torso[i]);
+                                SosigCarrier.RemoveTorso(this.torso, this.torso[i], this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4);
+                                i--;
                             }
                             if (this.torso.Count < 0)
                             {
@@ -509,7 +524,7 @@ namespace PrineRen
 				{
 					if (torso.Count >= 0)
 					{
-						torso.Remove(other.gameObject.GetComponent<SosigLink>());
+						SosigCarrier.RemoveTorso(this.torso, other.gameObject.GetComponent<SosigLink>(), this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4);
 					}
 					if (torso.Count < 0)
 					{
@@ -547,6 +562,12 @@ namespace PrineRen
 
 					for (int i = 0; i < this.torso.Count; i++)
 					{
+						if (this.torso[i] == null)
+						{
+							SosigCarrier.RemoveTorso(this.torso, this.torso[i], this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4);
+							i--;
+							continue;
+						}
 						this.torso[i].S.BodyState = Sosig.SosigBodyState.InControl;
 						this.torso[i].S.SetCurrentOrder(Sosig.SosigOrder.Assault);
 						this.torso[i].S.SetMovementSpeed(Sosig.SosigMoveSpeed.Running);
@@ -611,8 +632,9 @@ namespace PrineRen
 						{
 							if (this.torso.Count >= 0)
 							{
-								this.torso.Remove(this.torso[i]);
 								this.fakeSosig[i].SetActive(false);
+								SosigCarrier.RemoveTorso(this.torso, this.torso[i], this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4);
+								i--;
 							}
 							if (this.torso.Count < 0)
 							{
@@ -623,6 +645,8 @@ namespace PrineRen
 						}
 
 					}
+					// Counted again, since the loop drops those who are gone.
+					this.length = this.torso.Count;
 					// Loading cancels any pending respawn timer so unloading and loading do not
 					// overlap.
 					CancelInvoke("Spawn");
@@ -630,11 +654,10 @@ namespace PrineRen
 				if (this.hingeToggle.transform.localEulerAngles.x > 45f)
 				{
 					col.radius = 0.001f;
-					if (length > 0)
+					if (length > 0 && !IsInvoking("Spawn"))
 					{
-						// InvokeRepeating is called again each frame while the toggle is up and
-						// length is positive, so several timers can stack; each call fires after 1
-						// s and then every 5 s.
+						// One timer runs while the toggle is up and length is positive; it fires
+						// after 1 s and then every 5 s.
 						InvokeRepeating("Spawn", 1f, 5f);
 					}
 					if (length <= 0)
@@ -702,8 +725,9 @@ namespace PrineRen
 					Destroy(torso[length].S.Links[1].gameObject);
 					Destroy(torso[length].S.Links[2].gameObject);
 					Destroy(torso[length].S.Links[3].gameObject);
-					// This destroys only the SosigLink component; the links' GameObjects were
-					// destroyed above.
+					Destroy(torso[length].S.gameObject);
+					// This destroys only the SosigLink component; the links' and the body's
+					// GameObjects were destroyed above.
 					Destroy(torso[length]);
 				}
 				torso.Remove(torso[length]);

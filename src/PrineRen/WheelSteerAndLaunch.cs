@@ -46,6 +46,7 @@ namespace PrineRen
             wl.motorTorque = 10 * thrstick.transform.localEulerAngles.z;
             wr.motorTorque = 10 * thrstick.transform.localEulerAngles.z;
 
+            wl.brakeTorque = 500 * hook.transform.localEulerAngles.x;
             wr.brakeTorque = 500 * hook.transform.localEulerAngles.x;
             
 

@@ -19,6 +19,14 @@ namespace PrineRen
             {
                 this.throttlemove = 0.01f;
                 this.throttle.transform.localEulerAngles = new Vector3(0f, 0f, 2f);
+                // Turning the engine off lets go of a held throttle, as releasing it does.
+                if (this.leftHand != null)
+                {
+                    this.leftHand.transform.parent = this.player.transform;
+                    this.leftHand = null;
+                    this.left = null;
+                    this.player = null;
+                }
             }
             if (this.engineswitch.transform.localEulerAngles.x > 45f)
             {
@@ -26,11 +34,11 @@ namespace PrineRen
                 {
                     this.left = this.throttleobj.m_hand;
                     this.leftHand = this.left.gameObject;
-                    // The left hand's head is remembered so the hand can be parented back to it on
-                    // release.
+                    // The left hand's camera rig is remembered so the hand can be parented back to it
+                    // on release.
                     if (this.left != null || this.leftHand != null)
                     {
-                        this.player = this.left.Head.gameObject;
+                        this.player = this.left.MovementManager.gameObject;
                         this.leftHand.transform.parent = this.throttlespace.transform;
                     }
                     this.throttlemove = this.leftHand.transform.localPosition.z;

@@ -34,9 +34,9 @@ namespace PrineRen
             {
                 this.readytocrash = true;
             }
-            // Each force component is compared with a signed >=, so a large negative force on an
-            // axis never triggers a crash.
-            if ((this.tail != null && this.joint != null && this.readytocrash && this.joint.currentForce.x >= this.breakforce) || (this.tail != null && this.joint != null && this.readytocrash && this.joint.currentForce.y >= this.breakforce) || (this.tail != null && this.joint != null && this.readytocrash && this.joint.currentForce.z >= this.breakforce))
+            // Each force component is compared by its size, so a large force either way along an
+            // axis triggers a crash.
+            if ((this.tail != null && this.joint != null && this.readytocrash && Mathf.Abs(this.joint.currentForce.x) >= this.breakforce) || (this.tail != null && this.joint != null && this.readytocrash && Mathf.Abs(this.joint.currentForce.y) >= this.breakforce) || (this.tail != null && this.joint != null && this.readytocrash && Mathf.Abs(this.joint.currentForce.z) >= this.breakforce))
             {
                 this.crashed = true;
             }
@@ -47,9 +47,13 @@ namespace PrineRen
                 this.timec += 0.1f;
                 this.wires.SetActive(false);
                 this.audio.SetActive(true);
-                this.joint.angularXMotion = ConfigurableJointMotion.Free;
-                this.joint.angularYMotion = ConfigurableJointMotion.Free;
-                this.joint.angularZMotion = ConfigurableJointMotion.Free;
+                // The joint is gone once it has broken.
+                if (this.joint != null)
+                {
+                    this.joint.angularXMotion = ConfigurableJointMotion.Free;
+                    this.joint.angularYMotion = ConfigurableJointMotion.Free;
+                    this.joint.angularZMotion = ConfigurableJointMotion.Free;
+                }
                 // The spin is applied only while the engine switch reads on.
                 if (this.engineswitch.transform.localEulerAngles.x > 45f)
                 {
@@ -57,12 +61,12 @@ namespace PrineRen
                 }
                 this.tailpos.transform.localEulerAngles = this.tail.transform.localEulerAngles;
             }
-            if (this.timec > this.timed)
+            if (this.timec > this.timed && this.joint != null)
             {
                 this.joint.breakForce = 0f;
             }
             // Once timec reaches timedes, it is held there and the crash flag is cleared. The
-            // timed check above keeps firing every frame after that.
+            // timed check above keeps firing every frame after that while the joint stands.
             if (this.timec > this.timedes)
             {
                 this.timec = this.timedes;

@@ -175,6 +175,8 @@ namespace UnityEngine
     {
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 
+        public static float Abs(float f) => Math.Abs(f);
+
         internal static float Repeat360(float degrees)
         {
             float r = degrees % 360;

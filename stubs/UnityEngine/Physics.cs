@@ -113,7 +113,9 @@ namespace UnityEngine
 
     public class Joint : Component
     {
-        public float breakForce = float.PositiveInfinity;
+        float m_breakForce = float.PositiveInfinity;
+
+        public float breakForce { get => Live(m_breakForce); set => m_breakForce = Live(value); }
         public Rigidbody connectedBody;
         /// <summary>The force on the joint, which the engine's physics computes; the host sets it.</summary>
         public Vector3 currentForce;
@@ -146,9 +148,11 @@ namespace UnityEngine
 
     public class ConfigurableJoint : Joint
     {
-        public ConfigurableJointMotion angularXMotion;
-        public ConfigurableJointMotion angularYMotion;
-        public ConfigurableJointMotion angularZMotion;
+        ConfigurableJointMotion m_angularXMotion, m_angularYMotion, m_angularZMotion;
+
+        public ConfigurableJointMotion angularXMotion { get => Live(m_angularXMotion); set => m_angularXMotion = Live(value); }
+        public ConfigurableJointMotion angularYMotion { get => Live(m_angularYMotion); set => m_angularYMotion = Live(value); }
+        public ConfigurableJointMotion angularZMotion { get => Live(m_angularZMotion); set => m_angularZMotion = Live(value); }
     }
 
     public class FixedJoint : Joint
