@@ -124,35 +124,29 @@ namespace PrineRen
 		/// </summary>
 		private void Update()
 		{
-			bool flag = this.piece.transform.localPosition.y >= 0f && this.piece.transform.localPosition.y < 1f;
-			if (flag)
+			if (this.piece.transform.localPosition.y >= 0f && this.piece.transform.localPosition.y < 1f)
 			{
 				this.Livery1();
 			}
-			bool flag2 = this.piece.transform.localPosition.y >= 1f && this.piece.transform.localPosition.y < 2f;
-			if (flag2)
+			if (this.piece.transform.localPosition.y >= 1f && this.piece.transform.localPosition.y < 2f)
 			{
 				this.Livery2();
 			}
-			bool flag3 = this.piece.transform.localPosition.y >= 2f && this.piece.transform.localPosition.y < 3f;
-			if (flag3)
+			if (this.piece.transform.localPosition.y >= 2f && this.piece.transform.localPosition.y < 3f)
 			{
 				this.Livery3();
 			}
-			bool flag4 = this.piece.transform.localPosition.y >= 3f && this.piece.transform.localPosition.y < 4f;
-			if (flag4)
+			if (this.piece.transform.localPosition.y >= 3f && this.piece.transform.localPosition.y < 4f)
 			{
 				this.Livery4();
 			}
-			bool flag5 = this.piece.transform.localPosition.y >= 4f && this.piece.transform.localPosition.y < 5f;
-			if (flag5)
+			if (this.piece.transform.localPosition.y >= 4f && this.piece.transform.localPosition.y < 5f)
 			{
 				this.Livery5();
 			}
 			// The crash check runs every frame after the scheme choice, and nothing here sets the
 			// weight back to 1, so the glow stays off after a crash until Start runs again.
-			bool crashed = this.tb.crashed;
-			if (crashed)
+			if (this.tb.crashed)
 			{
 				this.mt6.SetFloat("_EmissionWeight", 0f);
 			}

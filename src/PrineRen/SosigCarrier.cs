@@ -20,17 +20,14 @@ namespace PrineRen
 		public Vector3 GetValidNavPosition(Vector3 position)
 		{
 			NavMeshHit navMeshHit;
-			bool flag = NavMesh.SamplePosition(position, out navMeshHit, 50f, -1);
-			Vector3 result;
-			if (flag)
+			if (NavMesh.SamplePosition(position, out navMeshHit, 50f, NavMesh.AllAreas))
 			{
-				result = navMeshHit.position;
+				return navMeshHit.position;
 			}
 			else
 			{
-				result = position;
+				return position;
 			}
-			return result;
 		}
 
 		/// <summary>
@@ -39,15 +36,12 @@ namespace PrineRen
 		/// </summary>
 		private void OnTriggerEnter(Collider other)
 		{
-			bool flag = other.gameObject.name == "Sosig_Torso";
-			if (flag)
+			if (other.gameObject.name == "Sosig_Torso")
 			{
 				// This assumes any object named Sosig_Torso carries a SosigLink.
-				bool flag2 = other.gameObject.GetComponent<SosigLink>().S.E.IFFCode == GM.CurrentPlayerBody.m_playerIFF;
-				if (flag2)
+				if (other.gameObject.GetComponent<SosigLink>().S.E.IFFCode == GM.CurrentPlayerBody.m_playerIFF)
 				{
-					bool flag3 = this.torso.Count < 8;
-					if (flag3)
+					if (this.torso.Count < 8)
 					{
 						this.torso.Add(other.gameObject.GetComponent<SosigLink>());
 						// A soldier that was never stored has nothing to drop off.
@@ -62,14 +56,11 @@ namespace PrineRen
 		/// </summary>
 		private void OnTriggerExit(Collider other)
 		{
-			bool flag = other.gameObject.name == "Sosig_Torso";
-			if (flag)
+			if (other.gameObject.name == "Sosig_Torso")
 			{
-				bool flag2 = other.gameObject.GetComponent<SosigLink>().S.E.IFFCode == GM.CurrentPlayerBody.m_playerIFF;
-				if (flag2)
+				if (other.gameObject.GetComponent<SosigLink>().S.E.IFFCode == GM.CurrentPlayerBody.m_playerIFF)
 				{
-					bool flag3 = this.torso.Count >= 0;
-					if (flag3)
+					if (this.torso.Count >= 0)
 					{
 						SosigCarrier.RemoveTorso(this.torso, other.gameObject.GetComponent<SosigLink>(), this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4, this.isStoped, this.isSet);
 					}
@@ -110,11 +101,9 @@ namespace PrineRen
 		{
 			// Euler x reads in 0 to 360, so a small negative tilt reads near 360 and counts as
 			// above 45.
-			bool flag2 = this.hingeDoor.transform.localEulerAngles.x > 45f;
-			if (flag2)
+			if (this.hingeDoor.transform.localEulerAngles.x > 45f)
 			{
-				bool flag3 = this.hingeToggle.transform.localEulerAngles.x < 45f;
-				if (flag3)
+				if (this.hingeToggle.transform.localEulerAngles.x < 45f)
 				{
 					// Index i in torso pairs with index i in fakeSosig, the weapon arrays,
 					// isStoped, isSet and poses, so each of those needs at least eight entries.
@@ -127,11 +116,11 @@ namespace PrineRen
 							i--;
 							continue;
 						}
-						this.torso[i].S.BodyState = global::FistVR.Sosig.SosigBodyState.InControl;
-						this.torso[i].S.SetCurrentOrder(global::FistVR.Sosig.SosigOrder.GuardPoint);
-						this.torso[i].S.SetMovementSpeed(global::FistVR.Sosig.SosigMoveSpeed.Running);
-						this.torso[i].S.MoveSpeed = global::FistVR.Sosig.SosigMoveSpeed.Running;
-						this.torso[i].S.SetAssaultSpeed(global::FistVR.Sosig.SosigMoveSpeed.Running);
+						this.torso[i].S.BodyState = Sosig.SosigBodyState.InControl;
+						this.torso[i].S.SetCurrentOrder(Sosig.SosigOrder.GuardPoint);
+						this.torso[i].S.SetMovementSpeed(Sosig.SosigMoveSpeed.Running);
+						this.torso[i].S.MoveSpeed = Sosig.SosigMoveSpeed.Running;
+						this.torso[i].S.SetAssaultSpeed(Sosig.SosigMoveSpeed.Running);
 						this.torso[i].S.SetGuardInvestigateDistanceThreshold(0f);
 						this.torso[i].S.CoverSearchRange = 0f;
 						// Each soldier is ordered to run straight to the entry point, with no
@@ -141,34 +130,29 @@ namespace PrineRen
 						// The soldier is stored once it is within 2 units. Weapons are collected
 						// before the body is hidden so that they are reparented and hidden with
 						// it.
-						bool flag4 = Vector3.Distance(this.torso[i].S.transform.position, this.enterPoint.position) < 2f;
-						if (flag4)
+						if (Vector3.Distance(this.torso[i].S.transform.position, this.enterPoint.position) < 2f)
 						{
 							this.fakeSosig[i].SetActive(true);
 							this.sosigW1[i] = this.torso[i].S.Hand_Primary.HeldObject;
 							this.sosigW2[i] = this.torso[i].S.Hand_Secondary.HeldObject;
 							this.sosigW3[i] = this.torso[i].S.Inventory.Slots[0].HeldObject;
 							this.sosigW4[i] = this.torso[i].S.Inventory.Slots[1].HeldObject;
-							bool flag9 = this.sosigW1[i] != null;
-							if (flag9)
+							if (this.sosigW1[i] != null)
 							{
 								this.sosigW1[i].gameObject.transform.parent = this.enterPoint.transform;
 								this.sosigW1[i].gameObject.SetActive(false);
 							}
-							bool flag10 = this.sosigW2[i] != null;
-							if (flag10)
+							if (this.sosigW2[i] != null)
 							{
 								this.sosigW2[i].gameObject.transform.parent = this.enterPoint.transform;
 								this.sosigW2[i].gameObject.SetActive(false);
 							}
-							bool flag11 = this.sosigW3[i] != null;
-							if (flag11)
+							if (this.sosigW3[i] != null)
 							{
 								this.sosigW3[i].gameObject.transform.parent = this.enterPoint.transform;
 								this.sosigW3[i].gameObject.SetActive(false);
 							}
-							bool flag12 = this.sosigW4[i] != null;
-							if (flag12)
+							if (this.sosigW4[i] != null)
 							{
 								this.sosigW4[i].gameObject.transform.parent = this.enterPoint.transform;
 								this.sosigW4[i].gameObject.SetActive(false);
@@ -178,8 +162,7 @@ namespace PrineRen
 							// isStoped ensures each soldier's four links get only one FixedJoint
 							// each, even though this block runs every frame while the soldier
 							// stays stored.
-							bool flag13 = !this.isStoped[i];
-							if (flag13)
+							if (!this.isStoped[i])
 							{
 								this.torso[i].S.Links[0].gameObject.AddComponent<FixedJoint>().connectedBody = this.rigid;
 								this.torso[i].S.Links[1].gameObject.AddComponent<FixedJoint>().connectedBody = this.rigid;
@@ -200,11 +183,9 @@ namespace PrineRen
 						}
 						// A dead soldier is removed in the middle of the loop; later entries move
 						// down one index with their paired slots, and i steps back to meet them.
-						bool flag14 = this.torso[i] == null || this.torso[i].S.BodyState == global::FistVR.Sosig.SosigBodyState.Dead;
-						if (flag14)
+						if (this.torso[i] == null || this.torso[i].S.BodyState == Sosig.SosigBodyState.Dead)
 						{
-							bool flag15 = this.torso.Count >= 0;
-							if (flag15)
+							if (this.torso.Count >= 0)
 							{
 								SosigCarrier.RemoveTorso(this.torso, this.torso[i], this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4, this.isStoped, this.isSet);
 								i--;
@@ -212,8 +193,7 @@ namespace PrineRen
 						}
 					}
 				}
-				bool flag17 = this.hingeToggle.transform.localEulerAngles.x > 45f;
-				if (flag17)
+				if (this.hingeToggle.transform.localEulerAngles.x > 45f)
 				{
 					for (int j = 0; j < this.torso.Count; j++)
 					{
@@ -228,8 +208,7 @@ namespace PrineRen
 						// isSet ensures the soldier is moved to its drop point and unpinned only
 						// once, on the first frame of release. Re-showing the soldier and its
 						// weapons repeats every frame while the toggle stays up.
-						bool flag18 = !this.isSet[j];
-						if (flag18)
+						if (!this.isSet[j])
 						{
 							// Drop points are snapped onto the navmesh so that the agent can be
 							// enabled there.
@@ -252,36 +231,30 @@ namespace PrineRen
 						this.torso[j].S.Links[1].gameObject.transform.parent = null;
 						this.torso[j].S.Links[2].gameObject.transform.parent = null;
 						this.torso[j].S.Links[3].gameObject.transform.parent = null;
-						bool flag19 = this.sosigW1[j] != null;
-						if (flag19)
+						if (this.sosigW1[j] != null)
 						{
 							this.sosigW1[j].gameObject.transform.parent = null;
 							this.sosigW1[j].gameObject.SetActive(true);
 						}
-						bool flag20 = this.sosigW2[j] != null;
-						if (flag20)
+						if (this.sosigW2[j] != null)
 						{
 							this.sosigW2[j].gameObject.transform.parent = null;
 							this.sosigW2[j].gameObject.SetActive(true);
 						}
-						bool flag21 = this.sosigW3[j] != null;
-						if (flag21)
+						if (this.sosigW3[j] != null)
 						{
 							this.sosigW3[j].gameObject.transform.parent = null;
 							this.sosigW3[j].gameObject.SetActive(true);
 						}
-						bool flag22 = this.sosigW4[j] != null;
-						if (flag22)
+						if (this.sosigW4[j] != null)
 						{
 							this.sosigW4[j].gameObject.transform.parent = null;
 							this.sosigW4[j].gameObject.SetActive(true);
 						}
-						this.torso[j].S.SetCurrentOrder(global::FistVR.Sosig.SosigOrder.Wander);
-						bool flag27 = this.torso[j] == null || this.torso[j].S.BodyState == global::FistVR.Sosig.SosigBodyState.Dead;
-						if (flag27)
+						this.torso[j].S.SetCurrentOrder(Sosig.SosigOrder.Wander);
+						if (this.torso[j] == null || this.torso[j].S.BodyState == Sosig.SosigBodyState.Dead)
 						{
-							bool flag28 = this.torso.Count >= 0;
-							if (flag28)
+							if (this.torso.Count >= 0)
 							{
 								SosigCarrier.RemoveTorso(this.torso, this.torso[j], this.fakeSosig, this.sosigW1, this.sosigW2, this.sosigW3, this.sosigW4, this.isStoped, this.isSet);
 								j--;
@@ -306,13 +279,13 @@ namespace PrineRen
 
 		public Transform[] poses;
 
-		public FistVR.SosigWeapon[] sosigW1;
+		public SosigWeapon[] sosigW1;
 
-		public FistVR.SosigWeapon[] sosigW2;
+		public SosigWeapon[] sosigW2;
 
-		public FistVR.SosigWeapon[] sosigW3;
+		public SosigWeapon[] sosigW3;
 
-		public FistVR.SosigWeapon[] sosigW4;
+		public SosigWeapon[] sosigW4;
 
 		public bool[] isStoped;
 

@@ -47,9 +47,9 @@ namespace PrineRen
         {
             //For converting a custom target position that might not be valid into a valid one if needed
             UnityEngine.AI.NavMeshHit navMeshHit;
-            // Searches up to 50 m from the requested point across all areas (mask -1); if nothing
-            // is found the input comes back unchanged, so callers can still get an off-mesh point.
-            if (NavMesh.SamplePosition(position, out navMeshHit, 50f, -1))
+            // Searches up to 50 m from the requested point across all areas; if nothing is found
+            // the input comes back unchanged, so callers can still get an off-mesh point.
+            if (NavMesh.SamplePosition(position, out navMeshHit, 50f, NavMesh.AllAreas))
             {
                 return navMeshHit.position;
             }

@@ -8,6 +8,8 @@ namespace UnityEngine.AI
 
     public static class NavMesh
     {
+        public const int AllAreas = -1;
+
         /// <summary>The point on the plane straight above or below, when that is within maxDistance.</summary>
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
