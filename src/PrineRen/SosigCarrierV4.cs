@@ -112,107 +112,104 @@ namespace PrineRen
             {
                 return -1;
             }
-            int num = UnityEngine.Random.Range(0, gs.Count);
+            int pick = UnityEngine.Random.Range(0, gs.Count);
             // A caller-supplied index overrides the random pick but is not range-checked against
             // gs.Count.
             if (index > -1)
             {
-                num = index;
+                pick = index;
             }
-            GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(gs[num].GetGameObject(), l.transform.position, l.transform.rotation);
-            gameObject.transform.SetParent(l.transform);
-            SosigWearable component = gameObject.GetComponent<SosigWearable>();
-            component.RegisterWearable(l);
-            return num;
+            GameObject wearable = UnityEngine.Object.Instantiate<GameObject>(gs[pick].GetGameObject(), l.transform.position, l.transform.rotation);
+            wearable.transform.SetParent(l.transform);
+            wearable.GetComponent<SosigWearable>().RegisterWearable(l);
+            return pick;
         }
         public Sosig SpawnSosigAndConfigureSosig(GameObject prefab, Vector3 pos, Quaternion rot, SosigConfigTemplate t, SosigOutfitConfig w)
 		{
-            GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(prefab, pos, rot);
-            Sosig component = gameObject.GetComponentInChildren<Sosig>();
-            float num = UnityEngine.Random.Range(0f, 1f);
-            int index = -1;
-            // Each wearable rolls its own chance; index stays -1 when the torso roll fails, so
-            // linked slots fall back to a random pick.
-            if (num < w.Chance_Torsowear)
+            Sosig sosig = UnityEngine.Object.Instantiate<GameObject>(prefab, pos, rot).GetComponentInChildren<Sosig>();
+            float roll = UnityEngine.Random.Range(0f, 1f);
+            int torsoIndex = -1;
+            // Each wearable rolls its own chance; torsoIndex stays -1 when the torso roll fails,
+            // so linked slots fall back to a random pick.
+            if (roll < w.Chance_Torsowear)
             {
-                index = this.SpawnAccesoryToLink(w.Torsowear, component.Links[1], -1);
+                torsoIndex = this.SpawnAccesoryToLink(w.Torsowear, sosig.Links[1], -1);
             }
-            num = UnityEngine.Random.Range(0f, 1f);
-            int index2 = -1;
+            roll = UnityEngine.Random.Range(0f, 1f);
+            int headIndex = -1;
             if (w.HeadUsesTorsoIndex)
             {
-                index2 = index;
+                headIndex = torsoIndex;
             }
-            if (num < w.Chance_Headwear)
+            if (roll < w.Chance_Headwear)
             {
-                this.SpawnAccesoryToLink(w.Headwear, component.Links[0], index2);
+                this.SpawnAccesoryToLink(w.Headwear, sosig.Links[0], headIndex);
             }
-            num = UnityEngine.Random.Range(0f, 1f);
-            int index3 = -1;
+            roll = UnityEngine.Random.Range(0f, 1f);
+            int pantsIndex = -1;
             if (w.PantsUsesTorsoIndex)
             {
-                index3 = index;
+                pantsIndex = torsoIndex;
             }
-            if (num < w.Chance_Pantswear)
+            if (roll < w.Chance_Pantswear)
             {
-                // Pants overwrite index3 with the index actually used, so lower pants linked to
-                // pants follow the real pick rather than the torso one.
-                index3 = this.SpawnAccesoryToLink(w.Pantswear, component.Links[2], index3);
+                // Pants overwrite pantsIndex with the index actually used, so lower pants linked
+                // to pants follow the real pick rather than the torso one.
+                pantsIndex = this.SpawnAccesoryToLink(w.Pantswear, sosig.Links[2], pantsIndex);
             }
-            num = UnityEngine.Random.Range(0f, 1f);
-            int index4 = -1;
+            roll = UnityEngine.Random.Range(0f, 1f);
+            int pantsLowerIndex = -1;
             if (w.PantsLowerUsesPantsIndex)
             {
-                index4 = index3;
+                pantsLowerIndex = pantsIndex;
             }
-            if (num < w.Chance_Pantswear_Lower)
+            if (roll < w.Chance_Pantswear_Lower)
             {
-                this.SpawnAccesoryToLink(w.Pantswear_Lower, component.Links[3], index4);
+                this.SpawnAccesoryToLink(w.Pantswear_Lower, sosig.Links[3], pantsLowerIndex);
             }
-            num = UnityEngine.Random.Range(0f, 1f);
-            if (num < w.Chance_Facewear)
+            roll = UnityEngine.Random.Range(0f, 1f);
+            if (roll < w.Chance_Facewear)
             {
-                this.SpawnAccesoryToLink(w.Facewear, component.Links[0], -1);
+                this.SpawnAccesoryToLink(w.Facewear, sosig.Links[0], -1);
             }
-            num = UnityEngine.Random.Range(0f, 1f);
-            if (num < w.Chance_Eyewear)
+            roll = UnityEngine.Random.Range(0f, 1f);
+            if (roll < w.Chance_Eyewear)
             {
-                this.SpawnAccesoryToLink(w.Eyewear, component.Links[0], -1);
+                this.SpawnAccesoryToLink(w.Eyewear, sosig.Links[0], -1);
             }
-            num = UnityEngine.Random.Range(0f, 1f);
-            if (num < w.Chance_Backpacks)
+            roll = UnityEngine.Random.Range(0f, 1f);
+            if (roll < w.Chance_Backpacks)
             {
-                this.SpawnAccesoryToLink(w.Backpacks, component.Links[1], -1);
+                this.SpawnAccesoryToLink(w.Backpacks, sosig.Links[1], -1);
             }
-            num = UnityEngine.Random.Range(0f, 1f);
-            if (num < w.Chance_TorosDecoration)
+            roll = UnityEngine.Random.Range(0f, 1f);
+            if (roll < w.Chance_TorosDecoration)
             {
-                this.SpawnAccesoryToLink(w.TorosDecoration, component.Links[1], -1);
+                this.SpawnAccesoryToLink(w.TorosDecoration, sosig.Links[1], -1);
             }
             if (t.UsesLinkSpawns)
             {
-                for (int i = 0; i < component.Links.Count; i++)
+                for (int i = 0; i < sosig.Links.Count; i++)
                 {
-                    float num2 = UnityEngine.Random.Range(0f, 1f);
+                    float linkRoll = UnityEngine.Random.Range(0f, 1f);
                     // LinkSpawnChance and LinkSpawns are read by link index, so both must have at
                     // least as many entries as Links.
-                    if (num2 < t.LinkSpawnChance[i])
+                    if (linkRoll < t.LinkSpawnChance[i])
                     {
-                        component.Links[i].RegisterSpawnOnDestroy(t.LinkSpawns[i]);
+                        sosig.Links[i].RegisterSpawnOnDestroy(t.LinkSpawns[i]);
                     }
                 }
             }
             // Outfits are attached before Configure and ammo fill, so wearables are already
             // registered when the template is applied.
-            component.Configure(t);
-            component.Inventory.FillAllAmmo();
-            return component;
+            sosig.Configure(t);
+            sosig.Inventory.FillAllAmmo();
+            return sosig;
 		}
         public SosigWeapon SpawnWeapon(List<FVRObject> o)
         {
             // Spawned 30 m up at the origin; ForceEquip moves it into the hand afterwards.
-            GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(o[UnityEngine.Random.Range(0, o.Count)].GetGameObject(), new Vector3(0f, 30f, 0f), Quaternion.identity);
-            return gameObject.GetComponent<SosigWeapon>();
+            return UnityEngine.Object.Instantiate<GameObject>(o[UnityEngine.Random.Range(0, o.Count)].GetGameObject(), new Vector3(0f, 30f, 0f), Quaternion.identity).GetComponent<SosigWeapon>();
         }
         public void SpawnSosigWithTemplate(SosigEnemyTemplate template, Vector3 position, Vector3 forward) //Basic spawn
         {
@@ -223,11 +220,11 @@ namespace PrineRen
             // Hands and inventory must be set up before ForceEquip below puts weapons into them.
             sosig.InitHands(); //Init spengy hands after turning into combat sosigs
             sosig.Inventory.Init();  // Then initialize Sosig's inventory
-            bool flag = false; //Weapon spawning
+            bool armPrimary = false; //Weapon spawning
 
             if (this.m_spawn_equipmentMode < 4) //Anything over this would result in unarmed spawn as it's impossible to spawn guns outside of primary slot, otherwise would crash
-				{flag = true;} //updates chance of spawn
-			if (flag && template.WeaponOptions.Count > 0) //Only spawns weapon if provided bool allows and there's at least 1 option in the template
+				{armPrimary = true;} //updates chance of spawn
+			if (armPrimary && template.WeaponOptions.Count > 0) //Only spawns weapon if provided bool allows and there's at least 1 option in the template
 			{
 				SosigWeapon sosigWeapon = this.SpawnWeapon(template.WeaponOptions);
 				sosigWeapon.SetAutoDestroy(true);
@@ -237,15 +234,15 @@ namespace PrineRen
 					sosig.Inventory.FillAmmoWithType(sosigWeapon.AmmoType);
 				}
 			}
-			bool flag2 = false;
+			bool armSecondary = false;
             // Mode 0 gives all three weapons, 2 primary and secondary, 3 rolls each extra slot,
             // and 1 gives the primary only. In mode 3 a SecondaryChance of 0.3 arms about 70% of
             // spawns, because the roll must be at or above the chance.
             if (this.m_spawn_equipmentMode == 0 || this.m_spawn_equipmentMode == 2 || (this.m_spawn_equipmentMode == 3 && UnityEngine.Random.Range(0f, 1f) >= template.SecondaryChance)) //Secondary chances
 			{
-				flag2 = true;
+				armSecondary = true;
 			}
-			if (template.WeaponOptions_Secondary.Count > 0 && flag2)
+			if (template.WeaponOptions_Secondary.Count > 0 && armSecondary)
 			{
 				SosigWeapon sosigWeapon2 = this.SpawnWeapon(template.WeaponOptions_Secondary);
 				sosigWeapon2.SetAutoDestroy(true);
@@ -255,12 +252,12 @@ namespace PrineRen
 					sosig.Inventory.FillAmmoWithType(sosigWeapon2.AmmoType);
 				}
 			}
-			bool flag3 = false;
+			bool armTertiary = false;
             if (this.m_spawn_equipmentMode == 0 || (this.m_spawn_equipmentMode == 3 && UnityEngine.Random.Range(0f, 1f) >= template.TertiaryChance)) //Tertiary chances
             {
-                flag3 = true;
+                armTertiary = true;
 			}
-			if (template.WeaponOptions_Tertiary.Count > 0 && flag3)
+			if (template.WeaponOptions_Tertiary.Count > 0 && armTertiary)
 			{
 				SosigWeapon sosigWeapon3 = this.SpawnWeapon(template.WeaponOptions_Tertiary);
 				sosigWeapon3.SetAutoDestroy(true);
@@ -272,12 +269,12 @@ namespace PrineRen
 			}
 			// Values 0-4 are used as given; 5 or more picks a random IFF from 6 to 30, since the
 			// upper bound of Random.Range for ints is exclusive.
-			int num = this.m_spawn_iff; //Random IFF doesn't inherently work without this section - If Custom IFF is random it will be custom
+			int iff = this.m_spawn_iff; //Random IFF doesn't inherently work without this section - If Custom IFF is random it will be custom
             if (this.m_spawn_iff >= 5)
             {
-                num = UnityEngine.Random.Range(6, 31);
+                iff = UnityEngine.Random.Range(6, 31);
             }
-            sosig.SetIFF(num);
+            sosig.SetIFF(iff);
             // Order is forced to PathTo here regardless of the CurrentOrder and FallbackOrder
             // fields on this component.
             sosig.CurrentOrder = Sosig.SosigOrder.PathTo;
