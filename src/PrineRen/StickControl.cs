@@ -10,12 +10,10 @@ namespace PrineRen
 
         void Update()
         {
-            float MinX = 0;
-            float MaxX = 0;
             // Copies this object's x and z, clamped to 0.1 through 0.4, onto the grip.
-            MinX = Mathf.Clamp(this.transform.localPosition.x, 0.1f, 0.4f);
-            MaxX = Mathf.Clamp(this.transform.localPosition.z, 0.1f, 0.4f);
-            _GunGrip.transform.localPosition = new Vector3(MinX, 0, MaxX);
+            float gripX = Mathf.Clamp(this.transform.localPosition.x, 0.1f, 0.4f);
+            float gripZ = Mathf.Clamp(this.transform.localPosition.z, 0.1f, 0.4f);
+            _GunGrip.transform.localPosition = new Vector3(gripX, 0, gripZ);
         }
     }
 }
