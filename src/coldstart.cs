@@ -99,10 +99,10 @@ public class coldstart : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite the name, this runs when the angle is below 45. It acts only on the frame the flag
-    /// flips, which turns on the rectifier switch, the base warning sound and the panel glow.
+    /// Runs when the angle is below 45. It acts only on the frame the flag flips, which turns on
+    /// the rectifier switch, the base warning sound and the panel glow.
     /// </summary>
-    private void battery_over45()
+    private void battery_under45()
     {
         if (this.battery_is45)
         {
@@ -127,7 +127,7 @@ public class coldstart : MonoBehaviour
     /// Only that one next switch is hidden here; switches further down the chain keep whatever
     /// active state they already had.
     /// </summary>
-    private void battery_under45()
+    private void battery_over45()
     {
         if (!this.battery_is45)
         {
@@ -147,7 +147,7 @@ public class coldstart : MonoBehaviour
         this.battery_is45 = true;
     }
 
-    private void rectifier_over45()
+    private void rectifier_under45()
     {
         if (this.rectifier_is45)
         {
@@ -157,7 +157,7 @@ public class coldstart : MonoBehaviour
         this.rectifier_is45 = false;
     }
 
-    private void rectifier_under45()
+    private void rectifier_over45()
     {
         if (!this.rectifier_is45)
         {
@@ -167,7 +167,7 @@ public class coldstart : MonoBehaviour
         this.rectifier_is45 = true;
     }
 
-    private void generator_over45()
+    private void generator_under45()
     {
         if (this.generator_is45)
         {
@@ -177,7 +177,7 @@ public class coldstart : MonoBehaviour
         this.generator_is45 = false;
     }
 
-    private void generator_under45()
+    private void generator_over45()
     {
         if (!this.generator_is45)
         {
@@ -187,7 +187,7 @@ public class coldstart : MonoBehaviour
         this.generator_is45 = true;
     }
 
-    private void buttons1_over45()
+    private void buttons1_under45()
     {
         if (this.buttons1_is45)
         {
@@ -197,7 +197,7 @@ public class coldstart : MonoBehaviour
         this.buttons1_is45 = false;
     }
 
-    private void buttons1_under45()
+    private void buttons1_over45()
     {
         if (!this.buttons1_is45)
         {
@@ -207,7 +207,7 @@ public class coldstart : MonoBehaviour
         this.buttons1_is45 = true;
     }
 
-    private void buttons2_over45()
+    private void buttons2_under45()
     {
         if (this.buttons2_is45)
         {
@@ -217,7 +217,7 @@ public class coldstart : MonoBehaviour
         this.buttons2_is45 = false;
     }
 
-    private void buttons2_under45()
+    private void buttons2_over45()
     {
         if (!this.buttons2_is45)
         {
@@ -227,7 +227,7 @@ public class coldstart : MonoBehaviour
         this.buttons2_is45 = true;
     }
 
-    private void buttons3_over45()
+    private void buttons3_under45()
     {
         if (this.buttons3_is45)
         {
@@ -237,7 +237,7 @@ public class coldstart : MonoBehaviour
         this.buttons3_is45 = false;
     }
 
-    private void buttons3_under45()
+    private void buttons3_over45()
     {
         if (!this.buttons3_is45)
         {
@@ -247,7 +247,7 @@ public class coldstart : MonoBehaviour
         this.buttons3_is45 = true;
     }
 
-    private void buttons4_over45()
+    private void buttons4_under45()
     {
         if (this.buttons4_is45)
         {
@@ -257,7 +257,7 @@ public class coldstart : MonoBehaviour
         this.buttons4_is45 = false;
     }
 
-    private void buttons4_under45()
+    private void buttons4_over45()
     {
         if (!this.buttons4_is45)
         {
@@ -267,7 +267,7 @@ public class coldstart : MonoBehaviour
         this.buttons4_is45 = true;
     }
 
-    private void buttons5_over45()
+    private void buttons5_under45()
     {
         if (this.buttons5_is45)
         {
@@ -277,7 +277,7 @@ public class coldstart : MonoBehaviour
         this.buttons5_is45 = false;
     }
 
-    private void buttons5_under45()
+    private void buttons5_over45()
     {
         if (!this.buttons5_is45)
         {
@@ -287,7 +287,7 @@ public class coldstart : MonoBehaviour
         this.buttons5_is45 = true;
     }
 
-    private void buttons6_over45()
+    private void buttons6_under45()
     {
         if (this.buttons6_is45)
         {
@@ -297,7 +297,7 @@ public class coldstart : MonoBehaviour
         this.buttons6_is45 = false;
     }
 
-    private void buttons6_under45()
+    private void buttons6_over45()
     {
         if (!this.buttons6_is45)
         {
@@ -311,7 +311,7 @@ public class coldstart : MonoBehaviour
     /// The oil pump step is the one that silences the warning sound that the other half of this
     /// pair turns on, besides revealing the APU switch.
     /// </summary>
-    private void oilpump_over45()
+    private void oilpump_under45()
     {
         if (this.oilpump_is45)
         {
@@ -322,7 +322,7 @@ public class coldstart : MonoBehaviour
         this.oilpump_is45 = false;
     }
 
-    private void oilpump_under45()
+    private void oilpump_over45()
     {
         if (!this.oilpump_is45)
         {
@@ -333,7 +333,7 @@ public class coldstart : MonoBehaviour
         this.oilpump_is45 = true;
     }
 
-    private void apu_over45()
+    private void apu_under45()
     {
         if (this.apu_is45)
         {
@@ -343,7 +343,7 @@ public class coldstart : MonoBehaviour
         this.apu_is45 = false;
     }
 
-    private void apu_under45()
+    private void apu_over45()
     {
         if (!this.apu_is45)
         {
@@ -353,7 +353,7 @@ public class coldstart : MonoBehaviour
         this.apu_is45 = true;
     }
 
-    private void engine_over45()
+    private void engine_under45()
     {
         if (this.engine_is45)
         {
@@ -363,7 +363,7 @@ public class coldstart : MonoBehaviour
         this.engine_is45 = false;
     }
 
-    private void engine_under45()
+    private void engine_over45()
     {
         if (!this.engine_is45)
         {
@@ -382,99 +382,99 @@ public class coldstart : MonoBehaviour
     {
         if (this.battery_rot.transform.localEulerAngles.x < 45f)
         {
-            this.battery_over45();
+            this.battery_under45();
         }
         if (this.battery_rot.transform.localEulerAngles.x > 45f)
         {
-            this.battery_under45();
+            this.battery_over45();
         }
         if (this.rectifier_rot.transform.localEulerAngles.x < 45f)
         {
-            this.rectifier_over45();
+            this.rectifier_under45();
         }
         if (this.rectifier_rot.transform.localEulerAngles.x > 45f)
         {
-            this.rectifier_under45();
+            this.rectifier_over45();
         }
         if (this.generator_rot.transform.localEulerAngles.x < 45f)
         {
-            this.generator_over45();
+            this.generator_under45();
         }
         if (this.generator_rot.transform.localEulerAngles.x > 45f)
         {
-            this.generator_under45();
+            this.generator_over45();
         }
         if (this.buttons1_rot.transform.localEulerAngles.x < 45f)
         {
-            this.buttons1_over45();
+            this.buttons1_under45();
         }
         if (this.buttons1_rot.transform.localEulerAngles.x > 45f)
         {
-            this.buttons1_under45();
+            this.buttons1_over45();
         }
         if (this.buttons2_rot.transform.localEulerAngles.x < 45f)
         {
-            this.buttons2_over45();
+            this.buttons2_under45();
         }
         if (this.buttons2_rot.transform.localEulerAngles.x > 45f)
         {
-            this.buttons2_under45();
+            this.buttons2_over45();
         }
         if (this.buttons3_rot.transform.localEulerAngles.x < 45f)
         {
-            this.buttons3_over45();
+            this.buttons3_under45();
         }
         if (this.buttons3_rot.transform.localEulerAngles.x > 45f)
         {
-            this.buttons3_under45();
+            this.buttons3_over45();
         }
         if (this.buttons4_rot.transform.localEulerAngles.x < 45f)
         {
-            this.buttons4_over45();
+            this.buttons4_under45();
         }
         if (this.buttons4_rot.transform.localEulerAngles.x > 45f)
         {
-            this.buttons4_under45();
+            this.buttons4_over45();
         }
         if (this.buttons5_rot.transform.localEulerAngles.x < 45f)
         {
-            this.buttons5_over45();
+            this.buttons5_under45();
         }
         if (this.buttons5_rot.transform.localEulerAngles.x > 45f)
         {
-            this.buttons5_under45();
+            this.buttons5_over45();
         }
         if (this.buttons6_rot.transform.localEulerAngles.x < 45f)
         {
-            this.buttons6_over45();
+            this.buttons6_under45();
         }
         if (this.buttons6_rot.transform.localEulerAngles.x > 45f)
         {
-            this.buttons6_under45();
+            this.buttons6_over45();
         }
         if (this.oilpump_rot.transform.localEulerAngles.x < 45f)
         {
-            this.oilpump_over45();
+            this.oilpump_under45();
         }
         if (this.oilpump_rot.transform.localEulerAngles.x > 45f)
         {
-            this.oilpump_under45();
+            this.oilpump_over45();
         }
         if (this.apu_rot.transform.localEulerAngles.x < 45f)
         {
-            this.apu_over45();
+            this.apu_under45();
         }
         if (this.apu_rot.transform.localEulerAngles.x > 45f)
         {
-            this.apu_under45();
+            this.apu_over45();
         }
         if (this.engine_rot.transform.localEulerAngles.x < 45f)
         {
-            this.engine_over45();
+            this.engine_under45();
         }
         if (this.engine_rot.transform.localEulerAngles.x > 45f)
         {
-            this.engine_under45();
+            this.engine_over45();
         }
     }
 }
